@@ -1,0 +1,13 @@
+namespace Zdjecia
+{
+    public partial class Zdjecia
+    {
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder head;
+
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder ContentPlaceHolder1;
+
+        protected global::System.Web.UI.WebControls.HyperLink HyperLink1;
+    }
+}
