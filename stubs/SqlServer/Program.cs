@@ -92,9 +92,6 @@ class Session(TcpClient client, SqliteConnection db)
                             }
                             Done(0, 0);
                             break;
-                        default: // attention
-                            Done(0x20, 0);
-                            break;
                     }
                     Send();
                 }
