@@ -14,7 +14,7 @@
     </asp:LinqDataSource>
     <asp:Repeater ID="Repeater1" runat="server" DataSourceID="LinqDataSource2" OnItemCommand="Repeater1_ItemCommand">
         <ItemTemplate>
-            <asp:ImageButton ID="ImageButton1" runat="server" ImageUrl='<%# Eval("ŚcieżkaPlikuMiniatury") %>' Width='<%# Unit.Pixel((int)Eval("Szerokość")) %>' Height='<%# Unit.Pixel((int)Eval("Wysokość")) %>' AlternateText='<%# Eval("Opis") %>' ToolTip='<%# Eval("Opis") %>' CommandArgument='<%# Eval("ŚcieżkaPliku") %>' Visible='<%# (string)Eval("Kategoria") == DropDownList1.SelectedValue && (bool)Eval("Publiczny") %>' />
+            <asp:ImageButton ID="ImageButton1" runat="server" ImageUrl='<%# Eval("ŚcieżkaPlikuMiniatury") %>' Width='<%# Unit.Pixel((int)Eval("Szerokość")) %>' Height='<%# Unit.Pixel((int)Eval("Wysokość")) %>' AlternateText='<%# Eval("Opis") %>' CommandArgument='<%# Eval("ŚcieżkaPliku") %>' Visible='<%# (string)Eval("Kategoria") == DropDownList1.SelectedValue && (bool)Eval("Publiczny") %>' />
         </ItemTemplate>
     </asp:Repeater>
 </asp:Content>
