@@ -5,6 +5,6 @@ cd "$(dirname "$0")"
 rm -rf run-test
 ZDJECIA_RUN=run-test ./start.sh dotnet test tests
 status=$?
-rm -rf run-test src/zdjęcie.bmp src/Zdjecia_Miniatury/*/miniatura_*zdjecia-test-*
+rm -rf run-test src/zdjęcie_* src/Zdjecia_Miniatury/*/miniatura_*zdjecia-test-*
 rmdir src/Zdjecia_Miniatury/* src/Zdjecia_Miniatury 2>/dev/null
 exit $status

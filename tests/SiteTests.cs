@@ -82,10 +82,25 @@ public class SiteTests
     }
 
     [Fact]
-    public async Task FullSize_RedirectsToACopyOfTheOriginal()
+    public async Task FullSize_RedirectsEachPhotoToItsOwnCopyOfTheOriginal()
     {
-        var (name, data) = Picture(30, 20);
-        Id(await Upload(name, data, "przyroda"));
+        var first = Picture(30, 20);
+        var second = Picture(20, 30);
+        var firstId = Id(await Upload(first.Name, first.Data, "przyroda"));
+        var secondId = Id(await Upload(second.Name, second.Data, "przyroda"));
+
+        var firstCopy = await Open(first.Name);
+        var secondCopy = await Open(second.Name);
+
+        Assert.Equal(first.Data, await http.GetByteArrayAsync(Uri.EscapeDataString(firstCopy.TrimStart('/'))));
+        Assert.Equal(second.Data, await http.GetByteArrayAsync(Uri.EscapeDataString(secondCopy.TrimStart('/'))));
+        Assert.EndsWith($"/zdjęcie_{firstId}.bmp", firstCopy);
+        Assert.EndsWith($"/zdjęcie_{secondId}.bmp", secondCopy);
+    }
+
+    // Clicks the photo's thumbnail in the gallery and returns where the 302 answer sends the browser.
+    async Task<string> Open(string name)
+    {
         var page = await Gallery("przyroda");
         var button = Regex.Match(page, $"<input type=\"image\" name=\"([^\"]+)\"[^>]*{Path.GetFileNameWithoutExtension(name)}").Groups[1].Value;
         var fields = Hidden(page);
@@ -96,8 +111,7 @@ public class SiteTests
         var click = await http.PostAsync("Default.aspx", new FormUrlEncodedContent(fields));
 
         Assert.Equal(HttpStatusCode.Found, click.StatusCode);
-        Assert.EndsWith("/zdjęcie.bmp", click.Headers.Location!.OriginalString);
-        Assert.Equal(data, await http.GetByteArrayAsync(Uri.EscapeDataString("zdjęcie.bmp")));
+        return click.Headers.Location!.OriginalString;
     }
 
     [Fact]
