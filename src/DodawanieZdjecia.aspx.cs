@@ -87,7 +87,7 @@ namespace Zdjecia
                     return;
                 }
 
-                string czasZapisuPliku = DateTime.Now.ToString().Replace(':', '_'); // Don't save a file name with a colon in it! It invalidates the path, and you'll not be able to save the file to disk.
+                string czasZapisuPliku = DateTime.Now.ToString().Replace(':', '_').Replace('/', '_'); // Don't save a file name with a colon or a slash in it! It invalidates the path, and you'll not be able to save the file to disk.
                 nazwaPliku = "(" + czasZapisuPliku + ") " + nazwaPliku;
                 string Zapisanazwapliku = Path.Combine(katalogNaBiezacyPrzesylanyPlik, nazwaPliku);
 
