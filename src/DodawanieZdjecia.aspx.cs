@@ -27,29 +27,32 @@ namespace Zdjecia
 
         private static void PrzygotujMiniature(string nazwaPlikuOryginalnegoObrazu, string nazwaPlikuMiniatury, out Int32 szerokosc, out Int32 wysokosc)
         {
-            Bitmap oryginalnyObraz = new Bitmap(nazwaPlikuOryginalnegoObrazu);
-
-            if (oryginalnyObraz.Width <= oryginalnyObraz.Height)
+            using (Bitmap oryginalnyObraz = new Bitmap(nazwaPlikuOryginalnegoObrazu))
             {
-                wysokosc = rozmiarMiniatury;
-                szerokosc = (rozmiarMiniatury * oryginalnyObraz.Width) / oryginalnyObraz.Height;
-            }
-            else
-            {
-                szerokosc = rozmiarMiniatury;
-                wysokosc = (rozmiarMiniatury * oryginalnyObraz.Height) / oryginalnyObraz.Width;
-            }
+                if (oryginalnyObraz.Width <= oryginalnyObraz.Height)
+                {
+                    wysokosc = rozmiarMiniatury;
+                    szerokosc = (rozmiarMiniatury * oryginalnyObraz.Width) / oryginalnyObraz.Height;
+                }
+                else
+                {
+                    szerokosc = rozmiarMiniatury;
+                    wysokosc = (rozmiarMiniatury * oryginalnyObraz.Height) / oryginalnyObraz.Width;
+                }
 
-            Bitmap miniatura = new Bitmap(szerokosc, wysokosc);
-            using (Graphics graf = Graphics.FromImage(miniatura))
-            {
-                graf.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                graf.SmoothingMode = SmoothingMode.AntiAlias;
-                graf.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                graf.DrawImage(oryginalnyObraz, 0, 0, szerokosc, wysokosc);
-            }
+                using (Bitmap miniatura = new Bitmap(szerokosc, wysokosc))
+                {
+                    using (Graphics graf = Graphics.FromImage(miniatura))
+                    {
+                        graf.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                        graf.SmoothingMode = SmoothingMode.AntiAlias;
+                        graf.PixelOffsetMode = PixelOffsetMode.HighQuality;
+                        graf.DrawImage(oryginalnyObraz, 0, 0, szerokosc, wysokosc);
+                    }
 
-            miniatura.Save(nazwaPlikuMiniatury, ImageFormat.Jpeg);
+                    miniatura.Save(nazwaPlikuMiniatury, ImageFormat.Jpeg);
+                }
+            }
         }
 
         protected void Button1_Click(object sender, EventArgs e)
