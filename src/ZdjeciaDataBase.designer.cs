@@ -74,8 +74,8 @@ namespace Zdjecia
 		partial void OnIdChanged();
 		partial void OnNazwaKategoriiChanging(string value);
 		partial void OnNazwaKategoriiChanged();
-		partial void OnNazwaPodkatalogu_Changing(string value);
-		partial void OnNazwaPodkatalogu_Changed();
+		partial void OnNazwaPodkataloguChanging(string value);
+		partial void OnNazwaPodkataloguChanged();
 
 		protected virtual void SendPropertyChanging()
 		{
@@ -149,11 +149,11 @@ namespace Zdjecia
 			{
 				if ((this._NazwaPodkatalogu != value))
 				{
-					this.OnNazwaPodkatalogu_Changing(value);
+					this.OnNazwaPodkataloguChanging(value);
 					this.SendPropertyChanging();
 					this._NazwaPodkatalogu = value;
 					this.SendPropertyChanged("NazwaPodkatalogu");
-					this.OnNazwaPodkatalogu_Changed();
+					this.OnNazwaPodkataloguChanged();
 				}
 			}
 		}
@@ -196,16 +196,16 @@ namespace Zdjecia
 		partial void OnŚcieżkaPlikuMiniaturyChanged();
 		partial void OnKategoriaChanging(string value);
 		partial void OnKategoriaChanged();
-		partial void OnDataWZbiorzeChanging(System.DateTime value);
-		partial void OnDataWZbiorzeChanged();
+		partial void OnDataUmieszczeniaWZbiorzeChanging(System.DateTime value);
+		partial void OnDataUmieszczeniaWZbiorzeChanged();
 		partial void OnPublicznyChanging(bool value);
 		partial void OnPublicznyChanged();
-		partial void OnOpis_Changing(string value);
-		partial void OnOpis_Changed();
-		partial void OnSzerokościChanging(int value);
-		partial void OnSzerokościChanged();
-		partial void OnWysokościChanging(int value);
-		partial void OnWysokościChanged();
+		partial void OnOpisChanging(string value);
+		partial void OnOpisChanged();
+		partial void OnSzerokośćChanging(int value);
+		partial void OnSzerokośćChanged();
+		partial void OnWysokośćChanging(int value);
+		partial void OnWysokośćChanged();
 
 		protected virtual void SendPropertyChanging()
 		{
@@ -319,11 +319,11 @@ namespace Zdjecia
 			{
 				if ((this._DataUmieszczeniaWZbiorze != value))
 				{
-					this.OnDataWZbiorzeChanging(value);
+					this.OnDataUmieszczeniaWZbiorzeChanging(value);
 					this.SendPropertyChanging();
 					this._DataUmieszczeniaWZbiorze = value;
 					this.SendPropertyChanged("DataUmieszczeniaWZbiorze");
-					this.OnDataWZbiorzeChanged();
+					this.OnDataUmieszczeniaWZbiorzeChanged();
 				}
 			}
 		}
@@ -359,11 +359,11 @@ namespace Zdjecia
 			{
 				if ((this._Opis != value))
 				{
-					this.OnOpis_Changing(value);
+					this.OnOpisChanging(value);
 					this.SendPropertyChanging();
 					this._Opis = value;
 					this.SendPropertyChanged("Opis");
-					this.OnOpis_Changed();
+					this.OnOpisChanged();
 				}
 			}
 		}
@@ -379,11 +379,11 @@ namespace Zdjecia
 			{
 				if ((this._Szerokość != value))
 				{
-					this.OnSzerokościChanging(value);
+					this.OnSzerokośćChanging(value);
 					this.SendPropertyChanging();
 					this._Szerokość = value;
 					this.SendPropertyChanged("Szerokość");
-					this.OnSzerokościChanged();
+					this.OnSzerokośćChanged();
 				}
 			}
 		}
@@ -399,11 +399,11 @@ namespace Zdjecia
 			{
 				if ((this._Wysokość != value))
 				{
-					this.OnWysokościChanging(value);
+					this.OnWysokośćChanging(value);
 					this.SendPropertyChanging();
 					this._Wysokość = value;
 					this.SendPropertyChanged("Wysokość");
-					this.OnWysokościChanged();
+					this.OnWysokośćChanged();
 				}
 			}
 		}
