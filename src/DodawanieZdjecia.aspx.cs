@@ -92,24 +92,24 @@ namespace Zdjecia
 
                 string czasZapisuPliku = DateTime.Now.ToString().Replace(':', '_').Replace('/', '_'); // Don't save a file name with a colon or a slash in it! It invalidates the path, and you'll not be able to save the file to disk.
                 nazwaPliku = "(" + czasZapisuPliku + ") " + nazwaPliku;
-                string Zapisanazwapliku = Path.Combine(katalogNaBiezacyPrzesylanyPlik, nazwaPliku);
+                string zapisanaNazwaPliku = Path.Combine(katalogNaBiezacyPrzesylanyPlik, nazwaPliku);
 
                 try
                 {
-                    FileUpload1.SaveAs(Zapisanazwapliku);
-                    Label2.Text += "<br /><font color=green>Plik został pomyślnie przesłany i zapisany jako " + Zapisanazwapliku + " (rozmiar pliku: " + rozmiarPliku + " b).</font>";
+                    FileUpload1.SaveAs(zapisanaNazwaPliku);
+                    Label2.Text += "<br /><font color=green>Plik został pomyślnie przesłany i zapisany jako " + zapisanaNazwaPliku + " (rozmiar pliku: " + rozmiarPliku + " b).</font>";
 
                     // tworzenie katalogu na fizyczny zapis pliku miniatury
                     string katalogUżywanyPrzyDodawaniuObrazu = Path.Combine(katalogNaMiniatury, DropDownList1.SelectedValue);
                     string miniaturaNazwaPliku = "miniatura_" + Path.GetFileNameWithoutExtension(nazwaPliku) + ".jpg"; // miniatura zawsze będzie w formacie JPEG
                     string miniaturaSciezka = Path.Combine(katalogUżywanyPrzyDodawaniuObrazu, miniaturaNazwaPliku);
 
-                    string załadowanyPlikFizycznKatalogu = Server.MapPath(katalogUżywanyPrzyDodawaniuObrazu);
-                    if (!Directory.Exists(załadowanyPlikFizycznKatalogu)) Directory.CreateDirectory(załadowanyPlikFizycznKatalogu);
+                    string fizycznyKatalogMiniatury = Server.MapPath(katalogUżywanyPrzyDodawaniuObrazu);
+                    if (!Directory.Exists(fizycznyKatalogMiniatury)) Directory.CreateDirectory(fizycznyKatalogMiniatury);
 
                     // kod tworzący plik z miniaturą został wykorzystany z innego swojego programu - mojego avatara
                     Int32 szerokoscMiniatury, wysokoscMiniatury;
-                    PrzygotujMiniature(Zapisanazwapliku, Server.MapPath(miniaturaSciezka), out szerokoscMiniatury, out wysokoscMiniatury);
+                    PrzygotujMiniature(zapisanaNazwaPliku, Server.MapPath(miniaturaSciezka), out szerokoscMiniatury, out wysokoscMiniatury);
 
                     Image1.ImageUrl = miniaturaSciezka;
                     Image1.Visible = true;
@@ -118,7 +118,7 @@ namespace Zdjecia
 
                     Int32 nowyIdZdjęcia = bazaDanych.Zdjecies.Count() == 0 ? 0 : bazaDanych.Zdjecies.Max(zdjecie => zdjecie.Id) + 1; // wg mnie można to traktować jako numer kolejny nowego wiersza tabeli
 
-                    Zdjecie tenWiersz = new Zdjecie { Id = nowyIdZdjęcia, ŚcieżkaPliku = Zapisanazwapliku, ŚcieżkaPlikuMiniatury = miniaturaSciezka, Kategoria = DropDownList1.SelectedValue, DataUmieszczeniaWZbiorze = DateTime.Now, Opis = TextBox1.Text, Publiczny = CheckBox1.Checked, Szerokość = szerokoscMiniatury, Wysokość = wysokoscMiniatury };
+                    Zdjecie tenWiersz = new Zdjecie { Id = nowyIdZdjęcia, ŚcieżkaPliku = zapisanaNazwaPliku, ŚcieżkaPlikuMiniatury = miniaturaSciezka, Kategoria = DropDownList1.SelectedValue, DataUmieszczeniaWZbiorze = DateTime.Now, Opis = TextBox1.Text, Publiczny = CheckBox1.Checked, Szerokość = szerokoscMiniatury, Wysokość = wysokoscMiniatury };
 
                     bazaDanych.Zdjecies.InsertOnSubmit(tenWiersz);
                     bazaDanych.SubmitChanges();
